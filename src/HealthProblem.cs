@@ -1,0 +1,7 @@
+namespace Backend.Controllers;
+
+public enum HealthProblem
+{
+    HeartbeatMissed,
+    CheckFailed
+}

@@ -1,0 +1,8 @@
+using Backend.Controllers;
+
+namespace Backend;
+
+public class InstanceContext
+{
+    public readonly Dictionary<HealthProblem, string> healthProblems = new();
+}
