@@ -31,12 +31,13 @@ public class HealthService(ILogger<HealthService> logger, InstanceContext contex
     {
         logger.LogWarning("Health problem reported: {problem}", problem);
         // Fire-and-forget so reporting never blocks the caller; a later report for the same
-        // problem overwrites the earlier message.
+        // problem overwrites the earlier message. Waits queue in call order.
+        var wait = semaphore.WaitAsync(Timeout);
         _ = Task.Run(async () =>
         {
             // Waits at most five seconds; on timeout the report is logged and dropped rather than
             // retried.
-            var acquiredLock = await semaphore.WaitAsync(Timeout);
+            var acquiredLock = await wait;
             if (!acquiredLock)
             {
                 logger.LogError("Health problem reported but could not acquire semaphore to add it");
@@ -58,9 +59,10 @@ public class HealthService(ILogger<HealthService> logger, InstanceContext contex
     public void DismissProblem(HealthProblem problem)
     {
         logger.LogInformation("Health problem dismissed: {problem}", problem);
+        var wait = semaphore.WaitAsync(Timeout);
         _ = Task.Run(async () =>
         {
-            var acquiredLock = await semaphore.WaitAsync(Timeout);
+            var acquiredLock = await wait;
             if (!acquiredLock)
             {
                 // A timed-out dismissal is dropped silently, leaving the problem listed.
