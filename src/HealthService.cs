@@ -1,4 +1,3 @@
-using System.Collections.Concurrent;
 using Backend.Controllers;
 using Backend.Util;
 
